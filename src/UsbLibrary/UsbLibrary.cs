@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace UsbLibrary
@@ -11,4 +12,8 @@ namespace UsbLibrary
     /// Handler signature for the data-received event.
     /// </summary>
     public delegate void DataRecievedEventHandler(object sender, DataRecievedEventArgs args);
+
+    public class DataSendEventArgs : EventArgs { }
+
+    public class DataRecievedEventArgs : EventArgs { }
 }
